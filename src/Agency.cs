@@ -197,18 +197,20 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 			}
 			catch (Bralerio.AppServices.Exception.Exception err)
 			{
+				if (trans!=null)	trans.Rollback();
 				throw err;
 			}
 			catch (OleDbException err)
 			{
-				// Only OLE DB failures roll back here; other exceptions rethrow without calling
-				// Rollback.
+				// Each catch rolls the transaction back before it rethrows, so no address or agency
+				// written so far stays and the connection leaves the transaction.
 				if (trans!=null)	trans.Rollback();
                 throw new Bralerio.AppServices.Exception.Exception("SQL EXCEPTION occured in " +
                                                 "Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI.Agency.SaveMaster() " + err.Message, err);
 			}
 			catch (System.Exception err)
 			{
+				if (trans!=null)	trans.Rollback();
                 throw new Bralerio.AppServices.Exception.Exception("SYSTEMs EXCEPTION occured in " +
                                                 "Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI.Agency.SaveMasterDetail() " + err.Message, err);
 			}
@@ -292,6 +294,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 			}
 			catch (Bralerio.AppServices.Exception.Exception err)
 			{
+				if (trans != null)	trans.Rollback();
 				throw err;
 			}
 			catch (OleDbException err)
@@ -299,6 +302,11 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 				if (trans != null)	trans.Rollback();
                 throw new Bralerio.AppServices.Exception.Exception("SQL EXCEPTION occured in " +
                                                 "Bralerio.AppServices.DataAccess.AccessDAL.VMGold.Catagory.DeleteCatagory() " + err.Message, err);
+			}
+			catch (System.Exception)
+			{
+				if (trans != null)	trans.Rollback();
+				throw;
 			}
 			
 			return flag;

@@ -134,6 +134,35 @@ namespace Bralerio.Tests
 			AppException refused = Assert.Throws<AppException>(() => master.DeleteMaster(id));
 
 			Assert.Equal("0~1~Agency~", Assert.Single(refused.Errors).Message);
+			Assert.Equal("Alpha", master.GetMasterRow(id)["AgenName"]);
+			Assert.Equal(1, TestDatabase.Count(dataLib, "UCAddrMast"));
+		}
+
+		[Fact]
+		public void ARefusedDeleteLeavesTheDataLibUsable()
+		{
+			int id = Save("A1", "Alpha");
+			dataLib.ExecuteNonQuery(CommandType.Text, "INSERT INTO UXpolicy (PoliKey, AgenID) VALUES (10, 1)");
+			Assert.Throws<AppException>(() => master.DeleteMaster(id));
+
+			int other = Save("B2", "Bravo");
+
+			Assert.True(master.DeleteMaster(other));
+			Assert.Equal(new[] { id.ToString() }, Column("", "AgenID"));
+		}
+
+		[Fact]
+		public void AFailedSaveLeavesNoAddressBehindAndTheDataLibUsable()
+		{
+			DataRow row = NewAgency("A1", "Alpha", 1, false);
+			row["IsDefault"] = DBNull.Value;
+
+			Assert.Throws<AppException>(() => master.SaveMaster(row));
+			Assert.Throws<AppException>(() => master.SaveMaster(master.GetMasterKeyData("").NewRow()));
+
+			Assert.Equal(0, TestDatabase.Count(dataLib, "UCAddrMast"));
+			Assert.Equal(0, TestDatabase.Count(dataLib, "UXAgenMast"));
+			Assert.Equal(1, Save("B2", "Bravo"));
 		}
 
 		[Fact]
