@@ -159,14 +159,17 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 			return rSave;
 		}
 		
-		//Deleting a NAV entry is accepted without removing any data
+		//This method is how the NAV entry is deleted
 		internal bool DeleteMaster(object NAVEntryID)
 		{
 			bool rDel = false;
 			
 			try
 			{
-				// Reports success for any id without touching the database.
+				// The id goes to the delete procedure as its one parameter.
+				IDbDataParameter[] paraArray = new IDbDataParameter[1];
+				paraArray[0] = new OleDbParameter("@NAVID"		, OleDbType.Integer);		paraArray[0].Value = System.Convert.ToInt32(NAVEntryID);
+				dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, "spNAVEntryDelete", paraArray);
 				rDel = true;
 			}								
 			catch (System.Data.OleDb.OleDbException oleDbException)
@@ -277,7 +280,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 			try
 			{
 				NAVEntry objNAVEntry = new NAVEntry(dataLibrary);
-				// This always returns true, because the inner delete changes no data.
+				// Returns true once the entry is deleted.
 				return objNAVEntry.DeleteMaster(NAVEntryID);
 			}
 			catch(Bralerio.AppServices.Exception.Exception ex)
