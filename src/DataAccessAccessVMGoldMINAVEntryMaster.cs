@@ -115,9 +115,8 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 				// the procedure's parameter list rather than the names.
 				paraArray[0] = new OleDbParameter("@FundID"		, OleDbType.Integer);		paraArray[0].Value = NAVEntryRow["FundID"];		
 				paraArray[1] = new OleDbParameter("@NAVDate"	, OleDbType.Date);			paraArray[1].Value = NAVEntryRow["NAVDate"];
-				// The NAV is sent as single precision, so values carry only about seven
-				// significant digits.
-				paraArray[2] = new OleDbParameter("@NAV"		, OleDbType.Single);		paraArray[2].Value = NAVEntryRow["NAV"];
+				// The NAV is sent as double precision, so it is stored as given.
+				paraArray[2] = new OleDbParameter("@NAV"		, OleDbType.Double);		paraArray[2].Value = NAVEntryRow["NAV"];
 				// ModiBy is sent as SmallInt here, so it must fit in -32768 to 32767.
 				paraArray[3] = new OleDbParameter("@userID"		, OleDbType.SmallInt);		paraArray[3].Value = NAVEntryRow["ModiBy"];
 				paraArray[4] = new OleDbParameter("@NAVID"		, OleDbType.Integer);		paraArray[4].Value = intIDForSave;
