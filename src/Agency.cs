@@ -109,7 +109,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 		internal bool SaveMaster(DataRow AgencyRow)
 		{
             // Variable declaration
-			bool flag							= false;
+			bool saved							= false;
 			int masterID						= 0;
 			int addressID						= 0;
 			string strSQLQuery					= " ";
@@ -193,7 +193,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 
 
 				trans.Commit();
-				flag							= true;
+				saved							= true;
 			}
 			catch (Bralerio.AppServices.Exception.Exception err)
 			{
@@ -221,7 +221,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 			}
 			
 			
-			return flag;
+			return saved;
 
 		}
 		
@@ -233,14 +233,14 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 		{
             // Variable declaration
 			ErrorCollection tempErrors			= null;
-			bool flag							= false;
+			bool deleted						= false;
 			string displayMessage				= "";
 			string strSQLQuery					= "";
 			int dependantModuleID				= 0;
 			int dependantTypeID					= 0;
 			string dependantModuleName			= "";
 
-			DataTable agency						= null;
+			DataTable policies					= null;
 			IDbTransaction trans				= null;
 			IDbConnection conn					= null;
 			
@@ -252,13 +252,13 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 				// The dependency check runs before the transaction is opened, so it reads outside
 				// it.
 				strSQLQuery						= "Select PoliKey from UXpolicy Where AgenID = " + Convert.ToInt32(AgencyID);				
-				agency							= dataLibrary.GetDataTable(strSQLQuery);
+				policies						= dataLibrary.GetDataTable(strSQLQuery);
 													
 				conn							= dataLibrary.GetConnection();
 				trans							= conn.BeginTransaction();
 				
 	
-				if (agency.Rows.Count > 0) 
+				if (policies.Rows.Count > 0) 
 				{
 
 					dependantModuleID			= 0;
@@ -290,7 +290,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 					strSQLQuery);
 			
 				trans.Commit();
-				flag							= true;
+				deleted							= true;
 			}
 			catch (Bralerio.AppServices.Exception.Exception err)
 			{
@@ -309,7 +309,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 				throw;
 			}
 			
-			return flag;
+			return deleted;
 		}
 		
 		/// <summary>

@@ -104,7 +104,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 		internal bool SaveMaster(DataRow commBillRow)
 		{
             // Variable declaration
-			bool flag							= false;
+			bool saved							= false;
 			int masterID						= 0;
 			string strSQLQuery					= " ";
 
@@ -175,7 +175,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 				dataLibrary.ExecuteNonQuery(
 					CommandType.StoredProcedure, strSQLQuery, paraCommBill);
 
-				flag							= true;
+				saved							= true;
 			}
 			catch (Bralerio.AppServices.Exception.Exception err)
 			{
@@ -197,7 +197,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 				paraCommBill						= null;
 			}
 			
-			return flag;
+			return saved;
 
 		}
 		
@@ -208,7 +208,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 		internal bool DeleteMaster(object CommBillID)
 		{
             // Variable declaration
-			bool flag							= false;
+			bool deleted						= false;
             string strSQLQuery					= "";
 
             DataTable dtTemp                    = null;
@@ -229,7 +229,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
                 // callers must check the result.
                 if (recordCount > 0)
                 {
-                    flag                        = false;
+                    deleted                     = false;
                 }
                 else
                 {
@@ -237,7 +237,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 
                     dataLibrary.ExecuteNonQuery(CommandType.Text, strSQLQuery);
 
-                    flag                        = true;
+                    deleted                     = true;
                 }
 			}
 			catch (Bralerio.AppServices.Exception.Exception err)
@@ -250,7 +250,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
                                                 "Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI.CommissionBill.DeleteMaster() " + err.Message, err);
 			}
 			
-			return flag;
+			return deleted;
 		}
 	}
 }
