@@ -361,7 +361,7 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
 				{
 					strSQLQuery						= "spAddressSave";
 					masterID						= comLib.GetMasterNewID("UCAddrMast", "AddrID", trans);
-					paraAddress[10].Value			= Convert.ToInt64(masterID);
+					paraAddress[10].Value			= masterID;
 				}
 				else
 				{

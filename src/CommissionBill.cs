@@ -114,8 +114,6 @@ namespace Bralerio.AppServices.DataAccess.AccessDAL.VMGold.MI
             // Code to initiate the method
 			try
 			{
-                ErrorCollection errorColl       = new ErrorCollection();
-
                 // A null CommBillID means a new bill; the next id is fetched with no transaction
                 // passed in.
                 if (commBillRow["CommBillID"] == System.DBNull.Value)
